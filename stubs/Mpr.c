@@ -26,7 +26,7 @@ typedef struct Connection
 static Connection *connections;
 
 int WNetUseConnection(void *owner, NetResource *resource, const char *password, const char *userId,
-	int flags, const char *accessName, const char *bufferSize, const char *result)
+	int flags, const char *accessName, const char *bufferSize, int *result)
 {
 	char *path = strdup(resource->remoteName), *p;
 	struct stat info;

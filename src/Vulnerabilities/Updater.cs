@@ -64,7 +64,7 @@ namespace Platform
             int dwFlags,
             string accessName,
             string bufferSize,
-            string result);
+            out int result);
 
         [DllImport("Mpr.dll")]
         private static extern int WNetCancelConnection2(
@@ -142,9 +142,9 @@ namespace Platform
 
             int result;
             if (promptUser)
-                result = WNetUseConnection(IntPtr.Zero, resource, "", "", CONNECT_INTERACTIVE | CONNECT_PROMPT, null, null, string.Empty);
+                result = WNetUseConnection(IntPtr.Zero, resource, "", "", CONNECT_INTERACTIVE | CONNECT_PROMPT, null, null, out _);
             else
-                result = WNetUseConnection(IntPtr.Zero, resource, password, userName, 0, null, null, string.Empty);
+                result = WNetUseConnection(IntPtr.Zero, resource, password, userName, 0, null, null, out _);
 
             if (result == NO_ERROR)
             {
