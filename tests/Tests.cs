@@ -57,13 +57,20 @@ public class Tests
     }
 
     [Fact]
-    public void UpdateStopsOnMissingShareOrSettings()
+    public void UpdateStopsOnMissingShareOrSettingsOrLockedFile()
     {
         string install = Folder("install");
 
         Assert.Contains("Error: Bad Net Name", RunUpdate(Path.Combine(_root, "missing"), install));
         Assert.Contains("Error: UpdatePath and InstallPath must be set", RunUpdate(Folder("share"), ""));
         Assert.Empty(Directory.GetFiles(install));
+
+        File.WriteAllText(Path.Combine(install, "locked.dll"), "old");
+        File.SetLastWriteTime(Path.Combine(install, "locked.dll"), DateTime.Now.AddDays(-1));
+        File.WriteAllText(Path.Combine(Folder("share"), "locked.dll"), "new");
+        using (File.Open(Path.Combine(install, "locked.dll"), FileMode.Open, FileAccess.Read, FileShare.None))
+            Assert.Contains("Error: ", RunUpdate(Folder("share"), install));
+        Assert.Contains("locked.dll", ReadLog());
     }
 
     [Fact]

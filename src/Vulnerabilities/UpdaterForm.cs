@@ -79,6 +79,10 @@ namespace Platform
                     updated++;
                 }
             }
+            catch (Exception ex)
+            {
+                Report("Error: " + ex.Message, Logger.Instance.LogError);
+            }
             finally
             {
                 error = NetworkConnection.Disconnect(updatePath);
