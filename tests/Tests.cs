@@ -65,10 +65,11 @@ public class Tests
         Assert.Contains("Error: UpdatePath and InstallPath must be set", RunUpdate(Folder("share"), ""));
         Assert.Empty(Directory.GetFiles(install));
 
-        File.WriteAllText(Path.Combine(install, "locked.dll"), "old");
-        File.SetLastWriteTime(Path.Combine(install, "locked.dll"), DateTime.Now.AddDays(-1));
+        string locked = Path.Combine(install, "locked.dll");
+        File.WriteAllText(locked, "old");
+        File.SetLastWriteTime(locked, DateTime.Now.AddDays(-1));
         File.WriteAllText(Path.Combine(Folder("share"), "locked.dll"), "new");
-        using (File.Open(Path.Combine(install, "locked.dll"), FileMode.Open, FileAccess.Read, FileShare.None))
+        using (File.Open(locked, FileMode.Open, FileAccess.Read, FileShare.None))
             Assert.Contains("Error: ", RunUpdate(Folder("share"), install));
         Assert.Contains("locked.dll", ReadLog());
     }
