@@ -31,7 +31,7 @@ namespace Platform
 
             if (!Directory.Exists(AppConfig.LogDirectory))
             {
-                var a = Directory.CreateDirectory(AppConfig.LogDirectory);
+                Directory.CreateDirectory(AppConfig.LogDirectory);
             }
 
             _filePath = AppConfig.LogDirectory + "\\AutoUpdater.log";
