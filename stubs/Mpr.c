@@ -1,8 +1,8 @@
 /* Stand-in for Windows' Mpr.dll, built as libMpr.so so that Mono finds it for
-   DllImport("Mpr.dll") in Updater.cs. A network share is a folder on this
-   machine: WNetUseConnection connects to it when it exists (backslashes read
-   as slashes) and remembers its name; user name and password are not checked.
-   WNetCancelConnection2 forgets a connected name. */
+   DllImport("Mpr.dll") in NetworkConnection.cs. A network share is a folder on
+   this machine: WNetUseConnection connects to it when it exists (backslashes
+   read as slashes) and remembers its name; user name and password are not
+   checked. WNetCancelConnection2 forgets a connected name. */
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
